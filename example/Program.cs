@@ -16,7 +16,9 @@ public static class Program
 		string line;
 		while (!Engine.quit && (line = System.Console.ReadLine()) != null)
 		{
-			System.Console.WriteLine(Run(line));
+			// As in Unity, an exception in a click is printed and the game goes on.
+			try { System.Console.WriteLine(Run(line)); }
+			catch (System.Exception e) { System.Console.WriteLine(e.InnerException ?? e); }
 		}
 	}
 
