@@ -41,8 +41,7 @@ public static class Program
 
 		var exit = Obj("GM_ExitGame").AddComponent<GM_ExitGame>();
 		exit.boxExit = Obj("boxExit", exit.gameObject, false);
-		exit.popupExit = Obj("popupExit", exit.boxExit);
-		exit.popupExit.transform.localScale = new Vector3(0, 0, 0);
+		exit.popupExit = Popup("popupExit", exit.boxExit);
 		Engine.Step(dt);
 		SceneManager.LoadScene("Home");
 		Engine.Step(dt);
@@ -76,8 +75,10 @@ public static class Program
 				foreach (var o in Engine.objects.Where(o => o.live))
 				{
 					s += "\n  " + o.name;
-					if (o.GetComponent<Text>() != null) s += ": " + o.GetComponent<Text>().text;
-					if (o.GetComponent<Image>()?.sprite != null) s += " [" + o.GetComponent<Image>().sprite.name + "]";
+					var text = o.GetComponent<Text>();
+					var sprite = o.GetComponent<Image>()?.sprite;
+					if (text != null) s += ": " + text.text;
+					if (sprite != null) s += " [" + sprite.name + "]";
 				}
 				foreach (var p in Engine.Live<Attribute_Player>()) s += "\nfighter health " + p.health + " mana " + p.mana;
 				foreach (var b in Engine.Live<GM_Boss>()) s += "\nboss health " + b.health;
