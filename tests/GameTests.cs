@@ -7,13 +7,16 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class GameTests
+public class GameTests : System.IDisposable
 {
 	StringWriter log = new StringWriter();
+	string prefs_file = Path.GetTempFileName();
+
+	public void Dispose() { File.Delete(prefs_file); }
 
 	void Begin(params (string key, int value)[] prefs)
 	{
-		System.Environment.SetEnvironmentVariable("PLAYERPREFS", Path.GetTempFileName());
+		System.Environment.SetEnvironmentVariable("PLAYERPREFS", prefs_file);
 		foreach (var p in prefs) PlayerPrefs.SetInt(p.key, p.value);
 		System.Console.SetOut(log);
 		Program.Start();
