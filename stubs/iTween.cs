@@ -1,7 +1,6 @@
 // Small working replacement for iTween: MoveTo ("x") and ScaleTo ("scale") reach their value after
 // "time" seconds of scaled time. Every easetype moves linearly; "islocal" moves the world position.
 using System.Collections;
-using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
