@@ -1,5 +1,5 @@
 // The host's part: builds the scenes as the editor would, runs frames and passes on clicks and keys.
-// Commands, one a line: click NAME [N], key NAME, wait SECONDS, show.
+// Commands, one a line: click [CLASS.]NAME [N], key NAME, wait SECONDS, show.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -54,9 +54,10 @@ public static class Program
 		{
 			case "click":
 				var args = a.Skip(2).Select(s => (object)int.Parse(s)).ToArray();
-				foreach (var b in Engine.Live<MonoBehaviour>().Where(b => b.enabled))
+				var name = a[1].Split('.');
+				foreach (var b in Engine.Live<MonoBehaviour>().Where(b => b.enabled && (name.Length == 1 || b.GetType().Name == name[0])))
 				{
-					var m = b.GetType().GetMethod(a[1], args.Select(x => typeof(int)).ToArray());
+					var m = b.GetType().GetMethod(name[^1], args.Select(x => typeof(int)).ToArray());
 					if (m == null) continue;
 					m.Invoke(b, args);
 					Engine.Step(dt);
@@ -85,7 +86,7 @@ public static class Program
 				foreach (var c in Engine.Live<ScrollSnap>()) s += "\npage " + c.page;
 				return s;
 		}
-		return "commands: click NAME [N], key NAME, wait SECONDS, show";
+		return "commands: click [CLASS.]NAME [N], key NAME, wait SECONDS, show";
 	}
 
 	static void Home()

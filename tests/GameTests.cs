@@ -68,6 +68,16 @@ public class GameTests : System.IDisposable
 	}
 
 	[Fact]
+	public void HomeNoRepaintsButtons()
+	{
+		Begin(("music", 0));
+		var home = Find<GM_Home>();
+		home.bt_music.GetComponent<Image>().sprite = null;
+		Run("click GM_Home.btNo");
+		Assert.Equal(("music_off", "sound_on"), (Sprite(home.bt_music), Sprite(home.bt_sound)));
+	}
+
+	[Fact]
 	public void ExitPrompt()
 	{
 		Begin();
@@ -240,5 +250,15 @@ public class GameTests : System.IDisposable
 		var enemy = SmartPool.Spawn(enemy_bullet, new Vector3(3, 0, 0), Quaternion.identity);
 		Run("click btAttack", "wait 0.5");
 		Assert.Equal((false, false), (bullet.activeSelf, enemy.activeSelf));
+	}
+
+	[Fact]
+	public void BackgroundRepeats()
+	{
+		Play(0, 0);
+		var bg = Engine.Live<RepeatingBackground>().Select(b => b.transform).ToArray();
+		Run("wait 2.1");
+		Assert.Equal(19f, bg[0].position.x, 0.5f);
+		Assert.Equal(-1f, bg[1].position.x, 0.5f);
 	}
 }
