@@ -256,7 +256,7 @@ public class GameTests : System.IDisposable
 	public void BackgroundRepeats()
 	{
 		Play(0, 0);
-		var bg = Engine.Live<RepeatingBackground>().Select(b => b.transform).ToArray();
+		var bg = Engine.Live<RepeatingBackground>().Select(b => b.transform).OrderBy(t => t.position.x).ToArray();
 		Run("wait 2.1");
 		Assert.Equal(19f, bg[0].position.x, 0.5f);
 		Assert.Equal(-1f, bg[1].position.x, 0.5f);
