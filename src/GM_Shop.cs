@@ -57,7 +57,10 @@ public class GM_Shop : MonoBehaviour {
             {
                 // The stored value is the index itself, matching the ownership test above.
                 PlayerPrefs.SetInt("unlock_" + i_choose, i_choose);
+                coin -= coin_buy_player[i_choose];
+                PlayerPrefs.SetInt("coin", coin);
                 PlayerPrefs.Save();
+                txt_coin.text = coin.ToString();
 
                 showInfoGoku(i_choose);
                 setBtStatus(0);
@@ -135,9 +138,10 @@ public class GM_Shop : MonoBehaviour {
         coin_buy_player = GM_Data.coin_buy_player;
         power_player = GM_Data.power_player;
 
-        // The balance is read once on start and only shown and compared here.
+        // The balance is read once on start; buyPlayer pays from it and saves it.
         coin = PlayerPrefs.GetInt("coin");
         i_active = PlayerPrefs.GetInt("active", 0);
+        i_choose = i_active;
         showDemoPlayer(i_active);
 
         txt_coin.text = coin.ToString();

@@ -127,6 +127,7 @@ public class GameTests : System.IDisposable
 		PlayerPrefs.SetInt("coin", 1500);
 		Run("click btBack", "click btShop", "click showInfoGoku 1", "click buyPlayer");
 		Assert.Equal((1, "status_owned"), (PlayerPrefs.GetInt("unlock_1"), Sprite(Find<GM_Shop>().bt_status)));
+		Assert.Equal((0, "0"), (PlayerPrefs.GetInt("coin"), Find<GM_Shop>().txt_coin.text));
 		Run("click buyPlayer");
 		Assert.Equal((1, "status_active"), (PlayerPrefs.GetInt("active"), Sprite(Find<GM_Shop>().bt_status)));
 	}
