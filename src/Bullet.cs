@@ -68,8 +68,7 @@ public class Bullet : MonoBehaviour
     {
         if(other.gameObject.tag == col_tag)
         {
-            int a = Random.Range(3, 6);
-            GM_Sound.ins.Sound_1("player", a);
+            GM_Sound.ins.Sound_1("player", Random.Range(3, 6));
 
 			if (type_bullet == TYPE_BULLET.PLAYER) {
 				// Anything tagged "enemy" must carry GM_Boss, and anything tagged "player" must

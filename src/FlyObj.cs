@@ -25,8 +25,7 @@ public class FlyObj : MonoBehaviour
     {
         // The Lerp t is clamped to 1, so this is speed * deltaTime: speed 10 at 60 fps moves about
         // 0.167 per frame.
-        float _v = Mathf.Lerp(0, speed, 1 * Time.deltaTime);
-        transform.Translate(vectorMove * _v);
+        transform.Translate(vectorMove * Mathf.Lerp(0, speed, Time.deltaTime));
     }
 
     private void _direction()

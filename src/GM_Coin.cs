@@ -44,9 +44,7 @@ public class GM_Coin : MonoBehaviour {
     /// </summary>
     public void saveCoin()
     {
-        int _coin = PlayerPrefs.GetInt("coin", 0);
-        _coin += return_coin;
-        PlayerPrefs.SetInt("coin", _coin);
+        PlayerPrefs.SetInt("coin", PlayerPrefs.GetInt("coin", 0) + return_coin);
         PlayerPrefs.Save();
     }
 
