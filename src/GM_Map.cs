@@ -75,8 +75,7 @@ public class GM_Map : MonoBehaviour {
 
 		txt_lv.text = "Lv " + lv;
 
-        int id = PlayerPrefs.GetInt("active", 0);
-        icon_player.GetComponent<Image>().sprite = Resources.Load<Sprite>("icon_goku_" + id);
+        icon_player.sprite = Resources.Load<Sprite>("icon_goku_" + i_active);
 
         // The fighter stands at x -4. Each boss spawns at x 6 and slides to x 3 over 1 s.
         Instantiate(player[i_active], new Vector3(-4, 0, 0), Quaternion.identity);
@@ -90,7 +89,7 @@ public class GM_Map : MonoBehaviour {
 		int rd_trans = Random.Range(0, trans_boss.Length);
 
 		// show boss icon
-		icon_boss.GetComponent<Image>().sprite = Resources.Load<Sprite>("icon_boss_" + i_boss);
+		icon_boss.sprite = Resources.Load<Sprite>("icon_boss_" + i_boss);
 		txt_name_enemy.text = name_enemy[i_boss];
 
 		GameObject enemy = Instantiate(enemyObj[i_boss], new Vector3(6, 0, 0), Quaternion.identity);
